@@ -16,6 +16,10 @@ namespace FprnM1C
         /// Сумма открытого чека
         /// </summary>
         double total;
+        /// <summary>
+        /// Включён ли регистратор
+        /// </summary>
+        bool enabled;
 
         public string Password { get; set; }
         public int Mode { get; set; }
@@ -35,7 +39,6 @@ namespace FprnM1C
         public int CheckState { get; private set; }
         public bool Fiscal { get { return true; } }
 
-        bool enabled;
         public bool DeviceEnabled
         {
             get { return enabled; }
