@@ -74,11 +74,11 @@ namespace FprnM1C
         }
         public int BeginItem()
         {
-            return Result(CheckState != 0, -3, "Чек не открыт");
+            return CheckOpen();
         }
         public int EndItem()
         {
-            if (Result(CheckState != 0, -3, "Чек не открыт") != 0) return ResultCode;
+            if (CheckOpen() != 0) return ResultCode;
             if (Result(Quantity > 0, -4, "Неверное количество") != 0) return ResultCode;
             Console.WriteLine(Name + "  " + Number(Price) + " x " + Number(Quantity) + " = " + Number(Summ));
             total += Summ;
@@ -86,7 +86,7 @@ namespace FprnM1C
         }
         public int CloseCheck()
         {
-            if (Result(CheckState != 0, -3, "Чек не открыт") != 0) return ResultCode;
+            if (CheckOpen() != 0) return ResultCode;
             Console.WriteLine("ИТОГ = " + Number(total));
             CheckState = 0;
             return ResultCode;
@@ -106,6 +106,13 @@ namespace FprnM1C
             ResultCode = ok ? 0 : code;
             ResultDescription = ok ? "Ошибок нет" : text;
             return ResultCode;
+        }
+        /// <summary>
+        /// Отказ, если чек не открыт
+        /// </summary>
+        int CheckOpen()
+        {
+            return Result(CheckState != 0, -3, "Чек не открыт");
         }
         static string Number(double value)
         {
