@@ -82,9 +82,7 @@ namespace База_Квитанций
             string refused = "{\"Name\":\"Пусто\",\"CountGoods\":0,\"Price\":10}";
             string path = Write("{\"CheckType\":1,\"Goods\":[" + Bread + "," + refused + "," + Milk + "]}");
 
-            var dialogs = Start(path);
-            Assert.Equal(new[] { ECR.ResultCode + " " + ECR.ResultDescription }, dialogs);
-            Assert.NotEqual(0, ECR.ResultCode);
+            Assert.Equal(new[] { "-4 Неверное количество" }, Start(path));
             Assert.Contains("Хлеб", printed);
             Assert.DoesNotContain("Молоко", printed);
             Assert.DoesNotContain("ИТОГ", printed);

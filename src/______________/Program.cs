@@ -48,6 +48,12 @@ namespace База_Квитанций
                     // Fields absent from the JSON keep their defaults: Test and ZReport false,
                     // CheckType 0, Goods null.
                     VCheck = JsonConvert.DeserializeObject<ValuesCheck>(json);
+                    // Пустой файл или null: сообщаем и, как при ошибке разбора, оставляем файл
+                    if (VCheck == null)
+                    {
+                        MessageBox.Show("Входной файл пуст", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
                     if (VCheck.Test)
                     {
                         Test();
@@ -67,7 +73,7 @@ namespace База_Квитанций
             }
         }
         /// <summary>
-        /// The catch also covers every exception from Printing, which then shows this same dialog.
+        /// The catch also covers every exception from Printing, which then shows its own message.
         /// </summary>
         static void Run()
         {
@@ -77,9 +83,9 @@ namespace База_Квитанций
 
                 Printing();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                MessageBox.Show("Не удалось создать объект общего драйвера ККМ!", Application.ProductName,
+                MessageBox.Show(ECR == null ? "Не удалось создать объект общего драйвера ККМ!" : ex.Message, Application.ProductName,
                    MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -117,9 +123,9 @@ namespace База_Квитанций
                 }
                 ECR.DeviceEnabled = false;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                MessageBox.Show("Не удалось создать объект общего драйвера ККМ!", Application.ProductName,
+                MessageBox.Show(ECR == null ? "Не удалось создать объект общего драйвера ККМ!" : ex.Message, Application.ProductName,
                    MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
@@ -231,7 +237,14 @@ namespace База_Квитанций
                     ErrorStat(ECR.ResultCode, ECR.ResultDescription);
                     return;
                 }
-                if (Registr() == false) { return; }
+                if (Registr() == false)
+                {
+                    // аннулируем чек с частью позиций, возвращаем режим ВЫБОР и запрещаем работу ККМ
+                    ECR.CancelCheck();
+                    ECR.ResetMode();
+                    ECR.DeviceEnabled = false;
+                    return;
+                }
 
                 if (ECR.CloseCheck() != 0)
                 {
