@@ -139,7 +139,7 @@ namespace База_Квитанций
         /// </summary>
         static bool Registr()
         {
-            foreach (Goods i in VCheck.Goods)
+            foreach (Goods item in VCheck.Goods)
             {
                 if (ECR.BeginItem() != 0)
                 {
@@ -148,17 +148,17 @@ namespace База_Квитанций
                 }
                 // Cuts the input object's name to 128 characters; a 200-character name sends its
                 // first 128.
-                if (i.Name.Length > 128)
+                if (item.Name.Length > 128)
                 {
-                    i.Name = i.Name.Substring(0, 128);
+                    item.Name = item.Name.Substring(0, 128);
                 }
-                ECR.Name = i.Name;
-                ECR.Price = i.Price;            // цена единицы номенклатуры
-                ECR.Quantity = i.CountGoods;       // Количество номенклатуры
-                ECR.TypeClose = i.PaymentType;
+                ECR.Name = item.Name;
+                ECR.Price = item.Price;            // цена единицы номенклатуры
+                ECR.Quantity = item.CountGoods;       // Количество номенклатуры
+                ECR.TypeClose = item.PaymentType;
                 // Same tax type number for every item; the input has no field for it.
                 ECR.TaxTypeNumber = 4;
-                ECR.ItemType = i.ItemType;       // Тип номенклатурной единицы
+                ECR.ItemType = item.ItemType;       // Тип номенклатурной единицы
                 // Computed from the values read back from the driver, e.g. Price 12.5 × Quantity 2
                 // gives Summ 25.
                 ECR.Summ = ECR.Price * ECR.Quantity;
