@@ -94,9 +94,9 @@ namespace FprnM1C
         [DispId(0x12b)]
         int TaxTypeNumber { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x12b)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x12b)] [param: In] set; }
         /// <summary>
-        /// DispId 50 is written in decimal; it equals 0x32. Set per item from Goods.PaymentType.
+        /// Set per item from Goods.PaymentType.
         /// </summary>
-        [DispId(50)]
-        int TypeClose { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(50)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(50)] [param: In] set; }
+        [DispId(0x32)]
+        int TypeClose { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x32)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x32)] [param: In] set; }
     }
 }
