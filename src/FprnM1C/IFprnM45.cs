@@ -53,16 +53,14 @@ namespace FprnM1C
         /// Marshalled as BSTR; Program cuts names to 128 characters before assigning.
         /// </summary>
         [DispId(0x2d)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string Name { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2d)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2d)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+        string Name { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2d)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2d)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0xca)]
         int OpenCheck();
         /// <summary>
         /// A string, not a number, even though Program assigns digit-only values.
         /// </summary>
         [DispId(0x2b)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        string Password { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2b)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2b)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+        string Password { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2b)] [return: MarshalAs(UnmanagedType.BStr)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2b)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
         [DispId(0x2e)]
         double Price { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2e)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x2e)] [param: In] set; }
         [DispId(0x2f)]
@@ -81,9 +79,8 @@ namespace FprnM1C
         /// </summary>
         [DispId(1)]
         int ResultCode { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(1)] get; }
-        [return: MarshalAs(UnmanagedType.BStr)]
         [DispId(2)]
-        string ResultDescription { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(2)] get; }
+        string ResultDescription { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(2)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime), DispId(0x47)]
         int SetMode();
         /// <summary>
